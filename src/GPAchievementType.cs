@@ -1,0 +1,8 @@
+public enum GPAchievementType
+{
+		/// <summary>
+		/// Implicit values: TYPE_STANDARD is 0, TYPE_INCREMENTAL is 1.
+		/// </summary>
+		TYPE_STANDARD,
+		TYPE_INCREMENTAL
+}
