@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Draggable bomb that follows the pointer on a floor plane and highlights the cells it would
-/// cover. On release it snaps onto a STANDARD cell or is destroyed.
+/// cover. On release it snaps onto a NORMAL cell or is destroyed.
 /// </summary>
 public class Bomb : MonoBehaviour
 {
@@ -95,9 +95,9 @@ public class Bomb : MonoBehaviour
                         else
                             GameManager.level.SetSelectCellsInX(currentlySelectedCell.coordinates, false, false);
                     }
-                    // Only STANDARD cells accept a bomb. Hovering any other cell type leaves
+                    // Only NORMAL cells accept a bomb. Hovering any other cell type leaves
                     // nothing selected.
-                    if (hitedCell.cellType == CellType.STANDARD)
+                    if (hitedCell.cellType == CellTypes.NORMAL)
                     {
                         currentlySelectedCell = hitedCell;
 

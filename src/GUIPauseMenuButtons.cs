@@ -57,8 +57,8 @@ public class GUIPauseMenuButtons : MonoBehaviour {
 
             AudioManager.instance.ReproduceSound(MenuSounds.ReturnHome);
 
-            // The exit is only logged when analytics exists and the game status is EXPLODING.
-            if (UnityAnalyticsIntegration.instance != null && GameManager.currentGameStatus == GameStatus.EXPLODING)
+            // The exit is logged when analytics exists, unless bombs are exploding.
+            if (UnityAnalyticsIntegration.instance != null && GameManager.currentGameStatus != GameStatus.EXPLODING)
             {
               UnityAnalyticsIntegration.instance.LevelExit(GameManager.instance.GetLevelID(), GameManager.instance.retries, Time.timeSinceLevelLoad);
             }

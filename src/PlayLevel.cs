@@ -178,7 +178,7 @@ public class PlayLevel : MonoBehaviour {
 			}
 			
 			sL2--;
-			if(sL2 >=0 && (Cells[sL2, y].cellType == CellTypes.EMPTY || Cells[sL2, y].cellType == CellTypes.BLOCKED)) {
+			if(sL2 >=0 && (Cells[sL2, y].cellType == CellTypes.NORMAL || Cells[sL2, y].cellType == CellTypes.BLOCKED)) {
 				Cells[sL2, y].SetSelected(selected, isTemp);
 			} else if (sL2 >= 0 && Cells[sL2, y].cellType != CellTypes.HOLE) {
 				Cells[sL2, y].SetSelected(selected, isTemp);
@@ -188,7 +188,7 @@ public class PlayLevel : MonoBehaviour {
 			}
 			
 			sR1++;
-			if(sR1 <=8 && (Cells[sR1, y].cellType == CellTypes.EMPTY || Cells[sR1, y].cellType == CellTypes.BLOCKED)) {
+			if(sR1 <=8 && (Cells[sR1, y].cellType == CellTypes.NORMAL || Cells[sR1, y].cellType == CellTypes.BLOCKED)) {
 				Cells[sR1, y].SetSelected(selected, isTemp);
 			} else if (sR1<= 8 && Cells[sR1, y].cellType != CellTypes.HOLE) {
 				Cells[sR1, y].SetSelected(selected, isTemp);
@@ -200,7 +200,7 @@ public class PlayLevel : MonoBehaviour {
 			
 			
 			sN2--;
-			if(sN2>=0 && (Cells[x, sN2].cellType == CellTypes.EMPTY || Cells[x, sN2].cellType == CellTypes.BLOCKED)) {
+			if(sN2>=0 && (Cells[x, sN2].cellType == CellTypes.NORMAL || Cells[x, sN2].cellType == CellTypes.BLOCKED)) {
 				Cells[x, sN2].SetSelected(selected, isTemp);
 			} else if (sN2>=0 && Cells[x, sN2].cellType != CellTypes.HOLE) {
 				Cells[x, sN2].SetSelected(selected, isTemp);
@@ -210,7 +210,7 @@ public class PlayLevel : MonoBehaviour {
 			}
 			
 			sO1++;
-			if(sO1 <=8 && (Cells[x, sO1].cellType == CellTypes.EMPTY || Cells[x, sO1].cellType == CellTypes.BLOCKED)) {
+			if(sO1 <=8 && (Cells[x, sO1].cellType == CellTypes.NORMAL || Cells[x, sO1].cellType == CellTypes.BLOCKED)) {
 				Cells[x, sO1].SetSelected(selected, isTemp);
 			} else if (sO1<= 8 && Cells[x, sO1].cellType != CellTypes.HOLE) {
 				Cells[x, sO1].SetSelected(selected, isTemp);
@@ -239,7 +239,7 @@ public class PlayLevel : MonoBehaviour {
 		Cells[x, y].SetSelected(selected);
 		while (sL2 > 0 || sR1 < 8 || sN2 > 0 || sO1 < 8) {
 			sL2--;
-			if(sL2 >=0 && (Cells[sL2, y].cellType == CellTypes.EMPTY || Cells[sL2, y].cellType == CellTypes.BLOCKED)) {
+			if(sL2 >=0 && (Cells[sL2, y].cellType == CellTypes.NORMAL || Cells[sL2, y].cellType == CellTypes.BLOCKED)) {
 				Cells[sL2, y].SetSelected(selected);
 			} else if (sL2 >= 0 && Cells[sL2, y].cellType != CellTypes.HOLE) {
 				Cells[sL2, y].SetSelected(selected);
@@ -249,7 +249,7 @@ public class PlayLevel : MonoBehaviour {
 			}
 			
 			sR1++;
-			if(sR1 <=8 && (Cells[sR1, y].cellType == CellTypes.EMPTY || Cells[sR1, y].cellType == CellTypes.BLOCKED)) {
+			if(sR1 <=8 && (Cells[sR1, y].cellType == CellTypes.NORMAL || Cells[sR1, y].cellType == CellTypes.BLOCKED)) {
 				Cells[sR1, y].SetSelected(selected);
 			} else if (sR1<= 8 && Cells[sR1, y].cellType != CellTypes.HOLE) {
 				Cells[sR1, y].SetSelected(selected);
@@ -261,7 +261,7 @@ public class PlayLevel : MonoBehaviour {
 			
 			
 			sN2--;
-			if(sN2>=0 && (Cells[x, sN2].cellType == CellTypes.EMPTY || Cells[x, sN2].cellType == CellTypes.BLOCKED)) {
+			if(sN2>=0 && (Cells[x, sN2].cellType == CellTypes.NORMAL || Cells[x, sN2].cellType == CellTypes.BLOCKED)) {
 				Cells[x, sN2].SetSelected(selected);
 			} else if (sN2>=0 && Cells[x, sN2].cellType != CellTypes.HOLE) {
 				Cells[x, sN2].SetSelected(selected);
@@ -271,7 +271,7 @@ public class PlayLevel : MonoBehaviour {
 			}
 			
 			sO1++;
-			if(sO1 <=8 && (Cells[x, sO1].cellType == CellTypes.EMPTY || Cells[x, sO1].cellType == CellTypes.BLOCKED)) {
+			if(sO1 <=8 && (Cells[x, sO1].cellType == CellTypes.NORMAL || Cells[x, sO1].cellType == CellTypes.BLOCKED)) {
 				Cells[x, sO1].SetSelected(selected);
 			} else if (sO1<= 8 && Cells[x, sO1].cellType != CellTypes.HOLE) {
 				Cells[x, sO1].SetSelected(selected);
@@ -325,7 +325,7 @@ public class PlayLevel : MonoBehaviour {
 			
 			sL1--;
 			sN1--;
-			if(sL1>=0 && sN1>=0 && (Cells[sL1, sN1].cellType == CellTypes.EMPTY || Cells[sL1, sN1].cellType == CellTypes.BLOCKED)) {
+			if(sL1>=0 && sN1>=0 && (Cells[sL1, sN1].cellType == CellTypes.NORMAL || Cells[sL1, sN1].cellType == CellTypes.BLOCKED)) {
 				Cells[sL1, sN1].SetSelected(selected, isTemp);
 			} else if (sL1>=0 && sN1>=0 && Cells[sL1, sN1].cellType != CellTypes.HOLE) {
 				Cells[sL1, sN1].SetSelected(selected, isTemp);
@@ -336,7 +336,7 @@ public class PlayLevel : MonoBehaviour {
 			
 			sL2--;
 			sO2++;
-			if(sL2>=0 && sO2<=8 && (Cells[sL2, sO2].cellType == CellTypes.EMPTY || Cells[sL2, sO2].cellType == CellTypes.BLOCKED)) {
+			if(sL2>=0 && sO2<=8 && (Cells[sL2, sO2].cellType == CellTypes.NORMAL || Cells[sL2, sO2].cellType == CellTypes.BLOCKED)) {
 				Cells[sL2, sO2].SetSelected(selected, isTemp);
 			} else if (sL2>=0 && sO2<=8 && Cells[sL2, sO2].cellType != CellTypes.HOLE) {
 				Cells[sL2, sO2].SetSelected(selected, isTemp);
@@ -350,7 +350,7 @@ public class PlayLevel : MonoBehaviour {
 			
 			sR1++;
 			sO1++;
-			if(sR1<=8 && sO1<=8 && (Cells[sR1, sO1].cellType == CellTypes.EMPTY || Cells[sR1, sO1].cellType == CellTypes.BLOCKED)) {
+			if(sR1<=8 && sO1<=8 && (Cells[sR1, sO1].cellType == CellTypes.NORMAL || Cells[sR1, sO1].cellType == CellTypes.BLOCKED)) {
 				Cells[sR1, sO1].SetSelected(selected, isTemp);
 			} else if (sR1<=8 && sO1<=8 && Cells[sR1, sO1].cellType != CellTypes.HOLE) {
 				Cells[sR1, sO1].SetSelected(selected, isTemp);
@@ -361,7 +361,7 @@ public class PlayLevel : MonoBehaviour {
 			
 			sR2++;
 			sN2--;
-			if(sR2<=8 && sN2>=0 && (Cells[sR2, sN2].cellType == CellTypes.EMPTY || Cells[sR2, sN2].cellType == CellTypes.BLOCKED)) {
+			if(sR2<=8 && sN2>=0 && (Cells[sR2, sN2].cellType == CellTypes.NORMAL || Cells[sR2, sN2].cellType == CellTypes.BLOCKED)) {
 				Cells[sR2, sN2].SetSelected(selected, isTemp);
 			} else if (sR2<=8 && sN2>=0 && Cells[sR2, sN2].cellType != CellTypes.HOLE) {
 				Cells[sR2, sN2].SetSelected(selected, isTemp);
@@ -392,7 +392,7 @@ public class PlayLevel : MonoBehaviour {
 		while (sL1 > 0 || sL2 > 0 || sR1 < 8 || sR2 < 8 || sN1 > 0 || sO1 < 8 || sO2 < 8 || sN2 > 0) {
 			sL1--;
 			sN1--;
-			if(sL1>=0 && sN1>=0 && (Cells[sL1, sN1].cellType == CellTypes.EMPTY || Cells[sL1, sN1].cellType == CellTypes.BLOCKED)) {
+			if(sL1>=0 && sN1>=0 && (Cells[sL1, sN1].cellType == CellTypes.NORMAL || Cells[sL1, sN1].cellType == CellTypes.BLOCKED)) {
 				Cells[sL1, sN1].SetSelected(selected);
 			} else if (sL1>=0 && sN1>=0 && Cells[sL1, sN1].cellType != CellTypes.HOLE) {
 				Cells[sL1, sN1].SetSelected(selected);
@@ -403,7 +403,7 @@ public class PlayLevel : MonoBehaviour {
 			
 			sL2--;
 			sO2++;
-			if(sL2>=0 && sO2<=8 && (Cells[sL2, sO2].cellType == CellTypes.EMPTY || Cells[sL2, sO2].cellType == CellTypes.BLOCKED)) {
+			if(sL2>=0 && sO2<=8 && (Cells[sL2, sO2].cellType == CellTypes.NORMAL || Cells[sL2, sO2].cellType == CellTypes.BLOCKED)) {
 				Cells[sL2, sO2].SetSelected(selected);
 			} else if (sL2>=0 && sO2<=8 && Cells[sL2, sO2].cellType != CellTypes.HOLE) {
 				Cells[sL2, sO2].SetSelected(selected);
@@ -417,7 +417,7 @@ public class PlayLevel : MonoBehaviour {
 			
 			sR1++;
 			sO1++;
-			if(sR1<=8 && sO1<=8 && (Cells[sR1, sO1].cellType == CellTypes.EMPTY || Cells[sR1, sO1].cellType == CellTypes.BLOCKED)) {
+			if(sR1<=8 && sO1<=8 && (Cells[sR1, sO1].cellType == CellTypes.NORMAL || Cells[sR1, sO1].cellType == CellTypes.BLOCKED)) {
 				Cells[sR1, sO1].SetSelected(selected);
 			} else if (sR1<=8 && sO1<=8 && Cells[sR1, sO1].cellType != CellTypes.HOLE) {
 				Cells[sR1, sO1].SetSelected(selected);
@@ -428,7 +428,7 @@ public class PlayLevel : MonoBehaviour {
 			
 			sR2++;
 			sN2--;
-			if(sR2<=8 && sN2>=0 && (Cells[sR2, sN2].cellType == CellTypes.EMPTY || Cells[sR2, sN2].cellType == CellTypes.BLOCKED)) {
+			if(sR2<=8 && sN2>=0 && (Cells[sR2, sN2].cellType == CellTypes.NORMAL || Cells[sR2, sN2].cellType == CellTypes.BLOCKED)) {
 				Cells[sR2, sN2].SetSelected(selected);
 			} else if (sR2<=8 && sN2>=0 && Cells[sR2, sN2].cellType != CellTypes.HOLE) {
 				Cells[sR2, sN2].SetSelected(selected);
@@ -574,7 +574,7 @@ public class PlayLevel : MonoBehaviour {
 			return false;
 		}
 
-		if (Cells[(int)cellCoordinates.x,(int)cellCoordinates.y].cellType == CellTypes.EMPTY 
+		if (Cells[(int)cellCoordinates.x,(int)cellCoordinates.y].cellType == CellTypes.NORMAL 
 		    || Cells[(int)cellCoordinates.x,(int)cellCoordinates.y].cellType == CellTypes.BOMB
 		    || Cells[(int)cellCoordinates.x,(int)cellCoordinates.y].cellType == CellTypes.VIRUS 
 		    || Cells[(int)cellCoordinates.x,(int)cellCoordinates.y].cellType == CellTypes.BLOCKED) {

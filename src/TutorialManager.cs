@@ -76,12 +76,12 @@ public class TutorialManager : GameManager
 			{
 				Step21_Extra4();
 			}
-			if(currentGameStatus == GameStatus.NORMAL && extraStep == 4)
+			if(currentGameStatus == GameStatus.STARTED && extraStep == 4)
 			{
 				Step21_Extra5();
 			}
 		}
-		// A restart followed by a return to NORMAL replays the rotate hint, which leads back to
+		// A restart followed by a return to STARTED replays the rotate hint, which leads back to
 		// Step26, and Step26 resets extraStep to 0.
 		if(currentStep == 27 || currentStep == 30)
 		{
@@ -89,7 +89,7 @@ public class TutorialManager : GameManager
 			{
 				Step27_30_Extra1();
 			}
-			if(currentGameStatus == GameStatus.NORMAL && extraStep == 1)
+			if(currentGameStatus == GameStatus.STARTED && extraStep == 1)
 			{
 				Step27_30_Extra2();
 			}
@@ -100,7 +100,7 @@ public class TutorialManager : GameManager
 			{
 				Step35_Extra1();
 			}
-			if(currentGameStatus == GameStatus.NORMAL && extraStep == 1)
+			if(currentGameStatus == GameStatus.STARTED && extraStep == 1)
 			{
 				Step35_Extra2();
 			}
@@ -110,7 +110,7 @@ public class TutorialManager : GameManager
 			{
 				Step35_Extra4();
 			}
-			if(currentGameStatus == GameStatus.NORMAL && extraStep == 4)
+			if(currentGameStatus == GameStatus.STARTED && extraStep == 4)
 			{
 				Step35_Extra5();
 			}
@@ -239,12 +239,12 @@ public class TutorialManager : GameManager
 	void RepeatStep12Dialog()
 	{
 		// While the player is charging a bomb the hint is postponed another 10 s. In any status
-		// other than NORMAL it is dropped and not rescheduled.
+		// other than STARTED it is dropped and not rescheduled.
 		if(inputManager.isHolding)
 		{
 			Invoke("RepeatStep12Dialog",10);
 		}
-		else if(currentGameStatus == GameStatus.NORMAL)
+		else if(currentGameStatus == GameStatus.STARTED)
 		{
 			// Going through Step12 -> 13 -> 14 schedules the timer again.
 			Step12();

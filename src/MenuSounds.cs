@@ -1,0 +1,10 @@
+/// <summary>
+/// Indexes AudioManager.menuSounds.
+/// </summary>
+public enum MenuSounds
+{
+	GenericButton,
+	ReturnHome,
+	Typing,
+	TypingFast
+}
