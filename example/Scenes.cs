@@ -27,6 +27,7 @@ public static class Scenes
     public static void Load(string scene, params string[] args)
     {
         current = scene;
+        Engine.UnloadScene();
         Engine.BeginScene();
         digits = new Sprite[10];
         for (int i = 0; i < 10; i++) digits[i] = new Sprite("" + i);

@@ -137,14 +137,21 @@ namespace UnityEngine
 
             if (sceneToLoad != null)
             {
-                foreach (GameObject go in objects.ToArray())
-                    if (go.transform.parent == null && go.InScene) DestroyNow(go);
-                objects.Clear();
-                scheduled.Clear();
-                coroutines.Clear();
+                UnloadScene();
                 loadedScene = sceneToLoad;
                 sceneToLoad = null;
             }
+        }
+
+        /// <summary>Destroys the scene's objects, with their OnDisable and OnDestroy, and forgets the prefabs.</summary>
+        public static void UnloadScene()
+        {
+            foreach (GameObject go in objects.ToArray())
+                if (go.transform.parent == null && go.InScene) DestroyNow(go);
+            objects.Clear();
+            scheduled.Clear();
+            coroutines.Clear();
+            toDestroy.Clear();
         }
 
         internal static void LoadScene(string name) { sceneToLoad = name; }
