@@ -83,9 +83,11 @@ public static class Player
         foreach (GUIInputManager gui in UnityEngine.Object.FindObjectsOfType<GUIInputManager>())
         {
             Camera cam = gui.GetComponent<Camera>();
+            if (!gui.isActiveAndEnabled || !cam.isActiveAndEnabled) continue;
             Vector3 point = cam.WorldToScreenPoint(target.transform.position);
+            bool onScreen = point.z > 0 && point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height;
             RaycastHit hit;
-            if (point.z > 0 && Physics.Raycast(cam.ScreenPointToRay(point), out hit, 50) && hit.collider.gameObject == target)
+            if (onScreen && Physics.Raycast(cam.ScreenPointToRay(point), out hit, 50) && hit.collider.gameObject == target)
             {
                 Press(point, FrameTime);
                 return true;
