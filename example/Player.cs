@@ -158,6 +158,7 @@ public static class Player
                 s.AppendLine();
             }
             if (FinalVirus.instance != null) s.AppendLine("Master virus hit from " + FinalVirus.instance.hitCount + " directions");
+            if (Scenes.current == Scenes.Editor) s.AppendLine(Skin(level));
         }
         SetBombsAndStepsNumbers hud = SetBombsAndStepsNumbers.instance;
         if (hud != null && hud.gameObject.activeSelf)
@@ -189,6 +190,20 @@ public static class Player
                 open.Add("RateLevel (" + Array.FindAll(rate.stars, star => star.sprite == rate.starUnlocked).Length + " stars)");
         if (open.Count > 0) s.AppendLine("Open: " + string.Join(", ", open));
         return s.ToString();
+    }
+
+    /// <summary>The editor's skin: the materials its cells show, the background's and the music.</summary>
+    static string Skin(PlayLevel level)
+    {
+        SortedSet<string> cells = new SortedSet<string>();
+        foreach (Cell cell in level.Cells)
+        {
+            Renderer look = cell.GetComponent<Renderer>();
+            if (look.enabled) cells.Add(look.sharedMaterial.name);
+        }
+        AudioClip music = AudioManager.instance.musicSource.clip;
+        return "Skin: cells " + string.Join(" ", cells) + ", background " + GameManager.instance.background.GetComponent<Renderer>().sharedMaterial.name
+            + ", music " + (music != null ? music.name : "none");
     }
 
     static char CellChar(Cell cell)

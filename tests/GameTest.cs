@@ -20,6 +20,8 @@ public abstract class GameTest : IDisposable
         Application.persistentDataPath = dataPath;
         Bomb.bombCount = 0;
         Virus.totalVirusCount = 0;
+        GameManager.sector = 0;
+        LevelsList.userLevel = new Level(new string('0', 81), 0, 0);
     }
 
     /// <summary>Builds the scene as the example does and runs its first frame.</summary>
