@@ -145,7 +145,6 @@ namespace UnityEngine
         public bool loop;
         public bool mute;
         public float volume = 1;
-        public AudioClip lastOneShot;
         float startedAt;
         bool playing;
 
@@ -159,7 +158,7 @@ namespace UnityEngine
 
         public void Stop() { playing = false; }
 
-        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public static class Application

@@ -173,7 +173,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } }
 
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
@@ -217,9 +216,6 @@ namespace UnityEngine
                 if (value != null) value.children.Add(this);
             }
         }
-
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
