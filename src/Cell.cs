@@ -41,7 +41,7 @@ public class Cell : MonoBehaviour {
 		switch(cellType){
 		case CellTypes.NORMAL:
 			if(GameManager.currentGameStatus == GameStatus.EDITOR){
-				GetComponent<Renderer>().sharedMaterial = GameManager.instance.cellsMaterials[GameManager.sector];
+				GetComponent<Renderer>().sharedMaterial = GameManager.instance.cellsMaterials[GameManager.GetMaterialsIndex()];
 			}
 			break;
 		case CellTypes.VIRUS:
@@ -50,7 +50,7 @@ public class Cell : MonoBehaviour {
 			}
 			if(GameManager.currentGameStatus == GameStatus.EDITOR){
 				virus.transform.parent = GameManager.levelEditor.transform;
-				GetComponent<Renderer>().sharedMaterial = GameManager.instance.cellsMaterials[GameManager.sector];
+				GetComponent<Renderer>().sharedMaterial = GameManager.instance.cellsMaterials[GameManager.GetMaterialsIndex()];
 			}else{
 				virus.transform.parent = GameManager.level.transform;
 			}
@@ -68,7 +68,7 @@ public class Cell : MonoBehaviour {
 		case CellTypes.BOMB:
 			break;
 		case CellTypes.BLOCKED:
-			GetComponent<Renderer>().sharedMaterial = GameManager.instance.forbiddenCellsMaterials[GameManager.sector];
+			GetComponent<Renderer>().sharedMaterial = GameManager.instance.forbiddenCellsMaterials[GameManager.GetMaterialsIndex()];
 			break;
 		// The boss is spawned with its own offset but the cell is then stored as VIRUS, so
 		// explosions and RestoreCell treat it like any other virus cell.

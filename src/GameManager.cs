@@ -55,12 +55,19 @@ public class GameManager : MonoBehaviour {
 	void GenerateLevel(){
 	}
 
+	/// <summary>
+	/// The index of the current sector's materials: sector 4 uses the sector 0 materials, as in Awake.
+	/// </summary>
+	public static int GetMaterialsIndex(){
+		return sector == 4 ? 0 : sector;
+	}
+
 	public void ChangeSkin(){
 		levelEditor.UpdateCellsMaterial();
-		background.GetComponent<Renderer>().sharedMaterial = backgroundMaterial[sector];
-		background.gameObject.GetComponent<BrightMask>().displaceMaterial = backgroundMaterial[sector];
-		backgroundPillar.GetComponent<Renderer>().sharedMaterial = backgroundPillarsMaterial[sector];
-		backgroundPillar.gameObject.GetComponent<VertexColorDisplace>().displaceMaterial = backgroundPillarsMaterial[sector];
+		background.GetComponent<Renderer>().sharedMaterial = backgroundMaterial[GetMaterialsIndex()];
+		background.gameObject.GetComponent<BrightMask>().displaceMaterial = backgroundMaterial[GetMaterialsIndex()];
+		backgroundPillar.GetComponent<Renderer>().sharedMaterial = backgroundPillarsMaterial[GetMaterialsIndex()];
+		backgroundPillar.gameObject.GetComponent<VertexColorDisplace>().displaceMaterial = backgroundPillarsMaterial[GetMaterialsIndex()];
 		AudioManager.instance.ChangeMusic((MusicTracks)sector+1, false);
 	}
 

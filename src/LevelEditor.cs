@@ -18,9 +18,9 @@ public class LevelEditor : MonoBehaviour {
 	public void UpdateCellsMaterial(){
 		foreach(Cell cell in GameManager.level.Cells){
 			if(cell.cellType == CellTypes.BLOCKED){
-				cell.GetComponent<Renderer>().sharedMaterial = GameManager.instance.forbiddenCellsMaterials[GameManager.sector];
+				cell.GetComponent<Renderer>().sharedMaterial = GameManager.instance.forbiddenCellsMaterials[GameManager.GetMaterialsIndex()];
 			}else{
-				cell.GetComponent<Renderer>().sharedMaterial = GameManager.instance.cellsMaterials[GameManager.sector];
+				cell.GetComponent<Renderer>().sharedMaterial = GameManager.instance.cellsMaterials[GameManager.GetMaterialsIndex()];
 			}
 		}
 	}

@@ -94,5 +94,14 @@ public class LevelEditorTests : GameTest
         Assert.Same(manager.backgroundMaterial[2], manager.background.GetComponent<Renderer>().sharedMaterial);
         Assert.Same(manager.backgroundPillarsMaterial[2], manager.backgroundPillar.GetComponent<Renderer>().sharedMaterial);
         Assert.Equal(MusicTracks.Sector3.ToString(), AudioManager.instance.musicSource.clip.name);
+        // Sector 4 takes the sector 0 materials, in the sweep and in what is painted after it.
+        Player.Run("sector 4");
+        Player.Wait(1.5f);
+        Paint(CellTypes.VIRUS, 1, 0);
+        Assert.Same(manager.forbiddenCellsMaterials[0], Look(0, 0).sharedMaterial);
+        Assert.Same(manager.cellsMaterials[0], Look(1, 0).sharedMaterial);
+        Assert.Same(manager.backgroundMaterial[0], manager.background.GetComponent<Renderer>().sharedMaterial);
+        Assert.Same(manager.backgroundPillarsMaterial[0], manager.backgroundPillar.GetComponent<Renderer>().sharedMaterial);
+        Assert.Equal(MusicTracks.Boss.ToString(), AudioManager.instance.musicSource.clip.name);
     }
 }
