@@ -46,7 +46,7 @@ public class Cell : MonoBehaviour {
 			break;
 		case CellTypes.VIRUS:
 			if(virus == null){
-				virus = Instantiate(GameManager.instance.virusPrefab, transform.position + new Vector3(0,0.7f,0), Quaternion.identity) as Virus;
+				virus = Instantiate(GameManager.instance.virusPrefab, transform.position + new Vector3(0,0.7f,0), Quaternion.identity);
 			}
 			if(GameManager.currentGameStatus == GameStatus.EDITOR){
 				virus.transform.parent = GameManager.levelEditor.transform;
@@ -73,7 +73,7 @@ public class Cell : MonoBehaviour {
 		// The boss is spawned with its own offset but the cell is then stored as VIRUS, so
 		// explosions and RestoreCell treat it like any other virus cell.
 		case CellTypes.FINALBOSS:
-			virus = Instantiate(GameManager.instance.virusPrefab) as Virus;
+			virus = Instantiate(GameManager.instance.virusPrefab);
 			virus.transform.position = transform.position + new Vector3(0.08419f, 0.1f, -0.38f);
 			virus.transform.parent = GameManager.level.transform;
 			this.cellType = CellTypes.VIRUS;

@@ -15,7 +15,7 @@ public class FinalLevel : PlayLevel {
 				levelInfo = levelInfo.Substring(1);
 				// Column j and row i are centered on the origin, so index 4 sits at x = 0 and z =
 				// 0.
-				Cells[j,i] = Instantiate(GameManager.instance.cellPrefab, new Vector3(j-4,0,-i+4), Quaternion.identity) as Cell;
+				Cells[j,i] = Instantiate(GameManager.instance.cellPrefab, new Vector3(j-4,0,-i+4), Quaternion.identity);
 				Cells[j,i].name = "Cell-"+(j+1)+"-"+(i+1);
 				Cells[j,i].gameObject.transform.parent = transform;
 				if(type == "1"){

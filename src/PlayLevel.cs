@@ -61,7 +61,7 @@ public class PlayLevel : MonoBehaviour {
 				levelInfo = levelInfo.Substring(1);
 
 				Cells[x,y] = Instantiate(GameManager.instance.cellPrefab, 
-				                         new Vector3(x-4,0f,-y+4), Quaternion.identity) as Cell;
+				                         new Vector3(x-4,0f,-y+4), Quaternion.identity);
 				
 				// The name is 1-based, while coordinates stay 0-based.
 				Cells[x,y].gameObject.name = "Cell-"+ (x + 1) + "-" + (y + 1);
@@ -229,12 +229,12 @@ public class PlayLevel : MonoBehaviour {
 		bool selected = false;
 
 		int x = (int)coordinates.x;		
-		int sL2 = (int)x;
-		int sR1 = (int)x;
+		int sL2 = x;
+		int sR1 = x;
 		
 		int y = (int)coordinates.y;
-		int sN2 = (int)y;
-		int sO1 = (int)y;
+		int sN2 = y;
+		int sO1 = y;
 
 		Cells[x, y].SetSelected(selected);
 		while (sL2 > 0 || sR1 < 8 || sN2 > 0 || sO1 < 8) {
