@@ -387,7 +387,6 @@ public class PlayLevel : MonoBehaviour {
 		int sO1 = y, sO2 = y;
 		
 		Cells[x, y].SetSelected(selected);
-		Cells[x, y].SetSelected(selected);
 		
 		while (sL1 > 0 || sL2 > 0 || sR1 < 8 || sR2 < 8 || sN1 > 0 || sO1 < 8 || sO2 < 8 || sN2 > 0) {
 			sL1--;
