@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the story level's jobs rest on, on boards made for each rule.</summary>
+/// <summary>The rules that the story level rests on, on boards made for each rule.</summary>
 public class RuleTests : GameTest
 {
     /// <summary>Plays a board of nine rows, given as the level handed to the level scene.</summary>

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 8: the story level scene, played through touches.</summary>
+/// <summary>The story level scene, played through touches.</summary>
 public class StoryLevelTests : GameTest
 {
     [Fact]
